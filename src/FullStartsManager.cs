@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class FullStartsManager : MonoBehaviour {
+
+		private static FullStartsManager m_instance = null;
+
+		public static FullStartsManager instance	
+		{
+				get { return m_instance;}
+		}
+
+		TextMesh m_countMobileStarts;
+
+		void Awake() 
+		{	
+				if(m_instance == null)
+				{				
+						m_instance = this;
+
+						Destroy(gameObject.transform.Find("countStarts").gameObject);
+						Destroy(this);
+				}
+				else
+				{
+						Destroy(this);
+				}				
+		}
+
+		public void SetCountStarts(int _count)
+		{
+		}
+
+		public void HideCountMobileStarts()
+		{
+				m_countMobileStarts.transform.parent.gameObject.SetActive(false);
+		}
+
+
+
+}
