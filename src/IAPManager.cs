@@ -242,6 +242,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
 		public void Init ()
 		{
+			_instance = this;
 			StandardPurchasingModule standartStore = StandardPurchasingModule.Instance ();
 			ConfigurationBuilder builder = ConfigurationBuilder.Instance(standartStore);
 

@@ -61,6 +61,7 @@ public class MusicController : MonoBehaviour
 			_instance._menuAudioSource.loop = true;
 			_instance._menuAudioSource.volume = 0;
 			_instance._menuAudioSource.Play();
+			currentMusicType = MusicType.MENU;
 			
 			_changeMusicNow = true;
 
@@ -162,6 +163,7 @@ public class MusicController : MonoBehaviour
 			_instance._gameAudioSource.loop = true;
 			_instance._gameAudioSource.volume = 0;
 			_instance._gameAudioSource.Play();
+			currentMusicType = MusicType.GAME;
 			
 			_changeMusicNow = true;
 

@@ -183,7 +183,7 @@ public class PauseMenu : MonoBehaviour {
     /// <summary>
     /// Only queues the exit; ExitToMainMenuNow runs later from Update.
     /// </summary>
-    private void ExitToMainMenu()
+    public void ExitToMainMenu()
     {
         m_loadingText.gameObject.SetActive(true);
         m_options.SetActive(false);

@@ -1,0 +1,6 @@
+public enum MusicType
+{
+    NONE,
+    MENU,
+    GAME
+}
