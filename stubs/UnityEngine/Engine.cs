@@ -350,6 +350,7 @@ namespace UnityEngine
             try
             {
                 copy = CopyTree(original, map);
+                copy.name = original.name + "(Clone)";
                 foreach (KeyValuePair<Object, Object> pair in map)
                 {
                     if (pair.Key is Component)
