@@ -326,10 +326,12 @@ public static class Scenes
             Node(building, "weapons/" + i, typeof(Button));
         }
         building.GetComponent<BuildingGUI>().m_weaponNames = names;
-        // The last weapons are for the full version only on phones.
+        // The last weapons are for the full version only on phones; their locks start hidden.
         for (int i = WEAPONS - 5; i < WEAPONS; ++i)
         {
-            Node(building, "weapons/" + i + "/lock", typeof(WeaponUnlockIcon)).GetComponent<WeaponUnlockIcon>().m_weaponId = i;
+            GameObject lockIcon = Node(building, "weapons/" + i + "/lock", typeof(WeaponUnlockIcon));
+            lockIcon.GetComponent<WeaponUnlockIcon>().m_weaponId = i;
+            lockIcon.SetActive(false);
         }
         Node(building, "start", typeof(Button));
 

@@ -9,7 +9,7 @@ public class BaseAchievement
 
     public static readonly List<int> ACHIEVEMENTS_ORDER = CreateOrder();
 
-    public static int NEXT_ID = 0;
+    private static int m_nextId = 0;
 
     static List<int> CreateOrder()
     {
@@ -23,11 +23,11 @@ public class BaseAchievement
 
     public static void InitNEXT_ID()
     {
-        NEXT_ID = GameSave.GetNextAchievementId(NEXT_ID);
+        m_nextId = GameSave.GetNextAchievementId(m_nextId);
     }
 
     public static void ResetNextID()
     {
-        NEXT_ID = 0;
+        m_nextId = 0;
     }
 }

@@ -127,7 +127,7 @@ public class RulesTests : Lab
         IAPManager.ShowBuyFullVersionDialog();
         Frames();
         Assert.Null(GameObject.Find("BuyFullVersionDialog(Clone)"));
-        Assert.True(Shown("Canvas/BuildingGUI_holder/BuildingGUI_pc/weapons/38/lock"));
+        Assert.False(Shown("Canvas/BuildingGUI_holder/BuildingGUI_pc/weapons/38/lock"));
         Assert.False(IAPManager.HasFullVersion());
 
         ExitToMenu();

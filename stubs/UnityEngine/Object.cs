@@ -79,11 +79,6 @@ namespace UnityEngine
             go.transform.rotation = rotation;
             return (T)(Object)go;
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public sealed class GameObject : Object
