@@ -71,7 +71,7 @@ public static class Program
         GUIManager gui = GameObject.Find("Canvas").GetComponent<GUIManager>();
         if (GameSave.GetTutorialProgress() == 0)
         {
-            Find("Canvas/tutorial_holder/Tutorial/1/mine").GetComponent<PlaceMineTutorialButton>().ClickF();
+            Find("Canvas/tutorial_holder/Tutorial(Clone)/1/mine").GetComponent<PlaceMineTutorialButton>().ClickF();
             Console.WriteLine("== Mine button: tutorial stage " + GameSave.GetTutorialProgress());
         }
         GameObject.Find("PlacementGrid").GetComponent<PlacementGrid>().CreateObject(3, Quaternion.identity, new Vector3(GameSave.gameData.m_objects.Count, 1, 0), true, true, 0, Vector3.one, 0f);

@@ -165,7 +165,8 @@ namespace UnityEngine
             {
                 return o;
             }
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path)), Path.GetFileName(path) + ".*"))
+            string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
+            foreach (string file in Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*") : new string[0])
             {
                 TextAsset asset = new TextAsset(File.ReadAllText(file));
                 asset.name = Path.GetFileName(path);
