@@ -10,7 +10,7 @@ public class BaseGUI : MonoBehaviour
     private Animator m_upgrades;
     private GameObject m_sandboxLabel;
 
-    private void Init()
+    void Awake()
     {
         m_achievements = transform.Find("achievements");
         m_upgrades = transform.Find("upgrades").GetComponent<Animator>();
@@ -22,7 +22,6 @@ public class BaseGUI : MonoBehaviour
     /// </summary>
     public void SetVisibleAchievements(int count)
     {
-        Init();
         for (int i = 0; i < m_achievements.childCount; ++i)
         {
             m_achievements.GetChild(i).gameObject.SetActive(i < count);
@@ -36,13 +35,11 @@ public class BaseGUI : MonoBehaviour
 
     public void StartUpgradesBlink()
     {
-        Init();
         m_upgrades.SetBool("blink", true);
     }
 
     public void StopUpgradesBlink()
     {
-        Init();
         m_upgrades.SetBool("blink", false);
     }
 
@@ -56,7 +53,6 @@ public class BaseGUI : MonoBehaviour
 
     public void ShowSendboxLabel()
     {
-        Init();
         m_sandboxLabel.SetActive(true);
     }
 }
