@@ -505,17 +505,17 @@ public class GameSave: MonoBehaviour
                 break;
         } 
 
+        if(doSave_)
+        {
+            m_gameData.m_completedSteamAchievements[id] = true;
+        }
+
         if (id != A_boss)
         {
             CheckAllFatalitiesOpened();
         }
 
         MySteamManager.StoreStats();
-
-        if(doSave_)
-        {
-            m_gameData.m_completedSteamAchievements[id] = true;
-        }
     }
 
     private static void CheckAllFatalitiesOpened()

@@ -53,11 +53,10 @@ public class RulesTests : Lab
         {
             GameSave.OpenSteamAchievement(id);
         }
-        GameSave.OpenSteamAchievement(GameSave.A_dummy);
         Assert.False(Achieved("boss"));
         GameSave.OpenSteamAchievement(GameSave.A_Minality);
-        GameSave.OpenSteamAchievement(GameSave.A_dummy);
         Assert.True(Achieved("boss"));
+        Assert.True(GameSave.gameData.m_completedSteamAchievements[GameSave.A_boss]);
 
         GameSave.CompleteAchievement(0);
         GameSave.CompleteAchievement(1);
