@@ -65,11 +65,15 @@ public static class Scenes
         Set(cam.GetComponent<MainCamera>(), "m_gamePosition", cameraPosition);
         Set(cam.GetComponent<MainCamera>(), "m_menuPosition", cameraPosition + new Vector3(0, 20, 0));
 
-        GameObject music = Root("MusicController", typeof(MusicController), typeof(AudioSource), typeof(AudioSource));
-        Set(music.GetComponent<MusicController>(), "_gameAudioClips", new AudioClip[] { new AudioClip("game_music") });
-        Set(music.GetComponent<MusicController>(), "_menuAudioClips", new AudioClip[] { new AudioClip("menu_music") });
+        // GameMode keeps its object, with the music, across scenes, so a scene adds it only when none is there yet.
+        if (GameObject.Find("MusicController") == null)
+        {
+            GameObject music = Root("MusicController", typeof(GameMode), typeof(MusicController), typeof(AudioSource), typeof(AudioSource));
+            Set(music.GetComponent<MusicController>(), "_gameAudioClips", new AudioClip[] { new AudioClip("game_music") });
+            Set(music.GetComponent<MusicController>(), "_menuAudioClips", new AudioClip[] { new AudioClip("menu_music") });
+        }
 
-        // GameSave keeps itself across scenes, so a scene adds it only when none is there yet.
+        // So does GameSave.
         if (GameObject.Find("GameSave") == null)
         {
             Root("GameSave", typeof(GameSave));

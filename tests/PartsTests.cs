@@ -78,8 +78,20 @@ public class PartsTests : Lab
     [Fact]
     public void G16_MusicCrossFadesAndQueuesAChange()
     {
-        OpenMenu();
-        AudioSource[] sources = GameObject.Find("MusicController").GetComponents<AudioSource>();
+        // Play clicked while the menu music still fades in, from a new menu and back from the pause menu.
+        GameMode.SetGameMode(GameMode.M_MAIN_MENU);
+        AudioSource[] sources = null;
+        for (int i = 0; i < 2; ++i)
+        {
+            Frames(2);
+            GameObject.Find("Canvas").GetComponent<MainMenuGUI>().PlayButtonClickNew();
+            Frames(20);
+            sources = GameObject.Find("MusicController").GetComponents<AudioSource>();
+            Assert.True(sources[0].isPlaying);
+            Assert.Equal(1f, sources[0].volume);
+            GameObject.Find("Canvas").GetComponent<PauseMenu>().ExitToMainMenuNow();
+        }
+        Frames(20);
         Assert.Equal(1f, sources[1].volume);
 
         MusicController.PlayGameMusic();
