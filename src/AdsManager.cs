@@ -37,6 +37,7 @@ public class AdsManager : MonoBehaviour {
 	{
 			DontDestroyOnLoad(gameObject);
 			_instance = this;
+			StartCoroutine(FirstLoad());
 	}
 	
 	IEnumerator FirstLoad()
@@ -47,6 +48,7 @@ public class AdsManager : MonoBehaviour {
 
 	void RequestAds()
 	{
+			HZInterstitialAd.Fetch();
 	}
 
 	void onInterstitialEvent (string eventName, string msg)

@@ -58,11 +58,22 @@ public class BuyFullVersionDialog : MonoBehaviour
 	public void OnBuyButtonClick()
 	{
 		Debug.Log("OnBuyButtonClick");
+
+		IAPManager.StartPurchase();
 	}
 
 	public void OnCloseButtonClick()
 	{
 		Debug.Log("OnCloseButtonClick");
+
+		Hide();
+	}
+
+	public void OnAdsButtonClick()
+	{
+		Debug.Log("OnAdsButtonClick");
+
+		AdsManager.ShowAds();
 
 		Hide();
 	}
@@ -74,6 +85,6 @@ public class BuyFullVersionDialog : MonoBehaviour
 
 	public void OnHideComplete()
 	{
-
+		IAPManager.instance.CleanDialogData();
 	}
 }

@@ -27,6 +27,7 @@ public abstract class Lab : IDisposable
         SetStatic(typeof(GameSave), "m_completedAchievements", new bool[132]);
         SetStatic(typeof(GameSave), "m_brokenAchievementsUnlocked", false);
         SetStatic(typeof(IAPManager), "_hasFullVersion", false);
+        SetStatic(typeof(Heyzap.HZInterstitialAd), "s_loaded", false);
         Game.state = "build";
         Scenes.Register();
     }

@@ -153,13 +153,15 @@ public class PartsTests : Lab
         Assert.Equal("Buy full version", Label(DIALOG + "/buyHolder/buy/Text"));
         Assert.Equal("Get every weapon with the full version", Label(DIALOG + "/text"));
 
-        IAPManager.StartPurchase();
+        Get<BuyFullVersionDialog>(DIALOG).OnBuyButtonClick();
         Assert.False(IAPManager.HasFullVersion());
         Assert.True(Shown(LOCK));
-        Assert.NotNull(GameObject.Find(DIALOG));
+        Get<BuyFullVersionDialog>(DIALOG).OnCloseButtonClick();
+        Assert.Null(GameObject.Find(DIALOG));
 
+        IAPManager.ShowBuyFullVersionDialog();
         UnityPurchasing.ApprovePurchase(IAPManager.FULL_VERSION_NAME);
-        IAPManager.StartPurchase();
+        Get<BuyFullVersionDialog>(DIALOG).OnBuyButtonClick();
         Assert.True(IAPManager.HasFullVersion());
         Assert.False(Shown(LOCK));
         Assert.Null(GameObject.Find(DIALOG));
@@ -172,24 +174,27 @@ public class PartsTests : Lab
         OpenGame();
         Game game = Get<Game>("Game");
         AdsManager ads = Get<AdsManager>("Managers");
-        IAPManager.ShowBuyFullVersionDialog();
-        Frames();
         game.countStarts = 0;
         int shown = HZInterstitialAd.shownCount;
 
-        AdsManager.ShowAds();
-        Assert.Equal(shown, HZInterstitialAd.shownCount);
-        Assert.Equal(0, game.countStarts);
-
-        ads.HZInterstitialAdFetch();
-        ads.HandleOnAdLoaded(null, EventArgs.Empty);
-        Assert.True(Get<Button>(DIALOG + "/adsHolder/ads").interactable);
-        AdsManager.ShowAds();
-        Assert.Equal(shown + 1, HZInterstitialAd.shownCount);
-        Assert.Equal(Game.FULL_STARTS, game.countStarts);
-        Assert.False(AdsManager.IsAdsAvailable());
+        // No ad is loaded in the first second: the ads button shows nothing and only closes.
+        IAPManager.ShowBuyFullVersionDialog();
         ads.HandleOnAdLoaded(null, EventArgs.Empty);
         Assert.False(Get<Button>(DIALOG + "/adsHolder/ads").interactable);
+        Get<BuyFullVersionDialog>(DIALOG).OnAdsButtonClick();
+        Assert.Equal(shown, HZInterstitialAd.shownCount);
+        Assert.Equal(0, game.countStarts);
+        Assert.Null(GameObject.Find(DIALOG));
+
+        Frames(10);
+        IAPManager.ShowBuyFullVersionDialog();
+        ads.HandleOnAdLoaded(null, EventArgs.Empty);
+        Assert.True(Get<Button>(DIALOG + "/adsHolder/ads").interactable);
+        Get<BuyFullVersionDialog>(DIALOG).OnAdsButtonClick();
+        Assert.Equal(shown + 1, HZInterstitialAd.shownCount);
+        Assert.Equal(Game.FULL_STARTS, game.countStarts);
+        Assert.Null(GameObject.Find(DIALOG));
+        Assert.True(AdsManager.IsAdsAvailable());
     }
 
     [Fact]
