@@ -32,7 +32,8 @@ public class FullStartsManager : MonoBehaviour {
 
 		public void HideCountMobileStarts()
 		{
-				m_countMobileStarts.transform.parent.gameObject.SetActive(false);
+				if (m_countMobileStarts != null)
+						m_countMobileStarts.transform.parent.gameObject.SetActive(false);
 		}
 
 

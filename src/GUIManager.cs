@@ -382,6 +382,7 @@ public class GUIManager : MonoBehaviour
             case 4:
                 m_tutorial.transform.Find("4").gameObject.SetActive(true);
                 m_tutorial.SetActive(true);
+                GetBuildingGUI().ShowStartGame();
                 break;
 
             // Побывал в кирпиче?

@@ -108,8 +108,9 @@ public class Localization {
 		get { return m_currentLanguage; }
 		set 
 		{ 
-			// Listeners are told only about a real change. Reading Instance here also forces the
-			// first load.
+			// Listeners are told only about a real change. Instance is read first, so the first
+			// load's store language can't overwrite the value set here.
+			Localization i = Instance;
 			if(m_currentLanguage != value)
 			{
 				m_currentLanguage = value;

@@ -94,6 +94,8 @@ public class GameTests : Lab
         Get<PlaceMineTutorialButton>(TUTORIAL + "1/mine").ClickF();
         Assert.Equal(1, GameSave.GetTutorialProgress());
         Assert.True(Shown(TUTORIAL + "2/selection"));
+        gui.SetTutorialStage2(4);
+        Assert.True(Shown(TUTORIAL + "4") && Shown(BUILDING + "/start"));
 
         GameSave.SetTutorialProgress2(7);
         gui.SetTutorialStage2(7);

@@ -236,6 +236,12 @@ public class PartsTests : Lab
         Assert.Equal("Играть", Localization.GetText("play"));
         SteamUtils("klingon");
         Assert.Equal(Language.EN, Localization.currentLanguage);
+
+        // A language set before the first load stays.
+        SetStatic(typeof(Localization), "m_instanceSingleton", null);
+        Steamworks.SteamUtils.uiLanguage = "russian";
+        Localization.currentLanguage = Language.FR;
+        Assert.Equal(Language.FR, Localization.currentLanguage);
     }
 
     // Starts Localization anew, as a new run does, with that Steam UI language.
@@ -262,6 +268,7 @@ public class PartsTests : Lab
         Assert.Null(Find("Canvas/ui/mobile"));
         Assert.NotNull(Find("Canvas/ui/pc"));
         Assert.Null(Find("GameBackground/countStarts"));
+        FullStartsManager.instance.HideCountMobileStarts();
 
         PlacementGrid grid = Get<PlacementGrid>("PlacementGrid");
         GameObject selection = new GameObject("selection", typeof(WeaponSelection));
