@@ -135,10 +135,10 @@ public class GameSave: MonoBehaviour
         {
             IN_LOAD_GAME = true;
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(loadPath, FileMode.Open);
-            m_gameData = bf.Deserialize(file) as GameData;
-
-            file.Close();
+            using (FileStream file = File.Open(loadPath, FileMode.Open))
+            {
+                m_gameData = bf.Deserialize(file) as GameData;
+            }
             ParseData();
             m_inExitLoadGame = true;
             m_counter = 0;

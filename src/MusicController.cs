@@ -222,22 +222,22 @@ public class MusicController : MonoBehaviour
 			if (_instance._gameAudioSource != null) {
 
 					if (isPause) {
-						_instance._gameAudioSource.Stop();
+						_instance._gameAudioSource.Pause();
 					}
 					else
 					{
-						_instance._gameAudioSource.Play();
+						_instance._gameAudioSource.UnPause();
 					}
 			}						
 			
 			if (_instance._menuAudioSource != null) {
 						
 					if (isPause) {
-						_instance._menuAudioSource.Stop();
+						_instance._menuAudioSource.Pause();
 					}
 					else
 					{
-						_instance._menuAudioSource.Play();
+						_instance._menuAudioSource.UnPause();
 					}
 			}
 	}

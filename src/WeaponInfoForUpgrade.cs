@@ -55,7 +55,7 @@ public class WeaponInfoForUpgrade : MonoBehaviour {
 
 	public void SetUpgradeDescriptionText()
 	{
-		if (m_button.interactable)
+		if (m_button.enabled)
 			m_upgradesGUI.SetWeaponUpgradeDescription(m_weaponId, true);
 	}
 

@@ -60,6 +60,7 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         bool m_playing;
+        bool m_paused;
 
         // The clip most recently played over the source, for a host to read.
         public AudioClip lastOneShot;
@@ -77,6 +78,20 @@ namespace UnityEngine
         public void Stop()
         {
             m_playing = false;
+            m_paused = false;
+        }
+
+        // Pause keeps the place in the clip; UnPause goes on only from a pause.
+        public void Pause()
+        {
+            m_paused = m_playing;
+            m_playing = false;
+        }
+
+        public void UnPause()
+        {
+            m_playing = m_playing || m_paused;
+            m_paused = false;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
