@@ -608,7 +608,7 @@ public class GameSave: MonoBehaviour
         m_gameData.m_completedAchievements = m_completedAchievements;
 
         m_gameData.m_euros = 0;
-        m_gameData.m_dollars = 75;
+        m_gameData.m_dollars = PlayerMoney.START_DOLLARS;
         m_gameData.m_damageRecordStory = 0;
         
         PlayerMoney.ResetMoney();

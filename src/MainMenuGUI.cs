@@ -192,7 +192,7 @@ public class MainMenuGUI : MonoBehaviour {
         {
             ShowLoadingText();
             m_inLoadGameMode = true;
-            m_nextGameMode = 1;
+            m_nextGameMode = GameMode.M_LAB_STORY;
         }
     }
     public void SandboxButtonClick()
@@ -201,7 +201,7 @@ public class MainMenuGUI : MonoBehaviour {
         {
             ShowLoadingText();
             m_inLoadGameMode = true;
-            m_nextGameMode = 2;
+            m_nextGameMode = GameMode.M_LAB_SANDBOX;
         }
     }
 
@@ -412,7 +412,7 @@ public class MainMenuGUI : MonoBehaviour {
         var _playprog = ((MenuButtonProgress)m_mainMenuButtons.transform.Find("play").GetComponent<MenuButtonProgress>());
         if (_playprog != null)
         {
-            _playprog.SetProgress((int)GameSave.GetCompletedAchievementNum(), 120);
+            _playprog.SetProgress((int)GameSave.GetCompletedAchievementNum(), BaseAchievement.TOTAL);
         }
         var _sandprog = ((MenuButtonProgress)m_mainMenuButtons.transform.Find("sandbox").GetComponent<MenuButtonProgress>());
 

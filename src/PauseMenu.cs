@@ -216,7 +216,7 @@ public class PauseMenu : MonoBehaviour {
         Destroy(GameObject.Find("Managers"));
         Destroy(GameObject.Find("GameBackground"));
         Destroy(GameObject.Find("MaskManager"));
-        GameMode.SetGameMode(100);
+        GameMode.SetGameMode(GameMode.M_MAIN_MENU);
 
         PoolManager.instance.ResetAllPools();
     }

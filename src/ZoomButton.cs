@@ -26,7 +26,7 @@ public class ZoomButton : MonoBehaviour {
 	{
 		// Scale follows the camera size relative to 5.4 and is capped at 1, so the button shrinks
 		// when zoomed in but never grows. For example, size 2.7 gives scale 0.5.
-		float s = m_cam.GetSize() / 5.4f;
+		float s = m_cam.GetSize() / MainCamera.NORMAL_SIZE;
 
 		if (s > 1)
 			s = 1;
