@@ -41,7 +41,6 @@ public class DamageGUI : MonoBehaviour
     private Animator m_leg_r_0Anim;
     private Animator m_leg_r_1Anim;
     
-    private float temp;
     private const float STEPS_COUNT = 3f;
 
     bool m_inited = false;
@@ -75,7 +74,7 @@ public class DamageGUI : MonoBehaviour
         m_rLeg0Stats = transform.Find("r_leg_0_stats").gameObject.GetComponent<DamageStat>();
         m_rLeg1Stats = transform.Find("r_leg_1_stats").gameObject.GetComponent<DamageStat>();
 
-        m_game = GameObject.Find("Game").gameObject.GetComponent<Game>();
+        m_game = GameObject.Find("Game").GetComponent<Game>();
 
         m_currDamage = transform.Find("damage_val").gameObject.GetComponent<Text>();
         m_recordDamage = transform.Find("record_val").gameObject.GetComponent<Text>();
@@ -179,8 +178,7 @@ public class DamageGUI : MonoBehaviour
             m_currDamage.text = string.Empty + (int)m_ragdoll.GetTotalDamage();
         }
 
-        float recordStats = 0f;
-        recordStats = m_healthGUI.GetRecordDamage();
+        float recordStats = m_healthGUI.GetRecordDamage();
 
         m_recordDamage.text = string.Empty + (int)recordStats;
     }

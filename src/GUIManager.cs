@@ -82,7 +82,7 @@ public class GUIManager : MonoBehaviour
         transform.Find("HealthGUI_holder").Find("HealthGUI_mobile").gameObject.SetActive(false);
         m_healthGUI = transform.Find("HealthGUI_holder").Find("HealthGUI_pc").gameObject;
         
-        m_healthGUI.gameObject.SetActive(true);
+        m_healthGUI.SetActive(true);
         // StartInit runs right after activation, before the other GUIs' Init calls, so the health
         // panel is set up before anything reads it.
         m_healthGUI.GetComponent<HealthGUI>().StartInit();

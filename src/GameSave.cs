@@ -119,7 +119,7 @@ public class GameSave: MonoBehaviour
         ++m_gameData.m_version;
 
         BinaryFormatter formatter = new BinaryFormatter();
-        FileStream file = File.Open(Application.persistentDataPath + SaveName, FileMode.Create); ;
+        FileStream file = File.Open(Application.persistentDataPath + SaveName, FileMode.Create);
 
         formatter.Serialize(file, m_gameData);
         file.Close();

@@ -181,7 +181,6 @@ public class Localization {
 		XmlNodeList childNodesTable = tablenode.ChildNodes;
 
 		XmlNodeList childNodesTableRaw = null;
-		XmlNode rawNode = null;
 		cnt = childNodesTable.Count;
 		for(int i = 0; i < cnt; i++)
 		{

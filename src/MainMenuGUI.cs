@@ -409,12 +409,12 @@ public class MainMenuGUI : MonoBehaviour {
     {
         // Checked for null because the play button may lack the component; the sandbox one is
         // assumed to have it.
-        var _playprog = ((MenuButtonProgress)m_mainMenuButtons.transform.Find("play").GetComponent<MenuButtonProgress>());
+        var _playprog = m_mainMenuButtons.transform.Find("play").GetComponent<MenuButtonProgress>();
         if (_playprog != null)
         {
             _playprog.SetProgress((int)GameSave.GetCompletedAchievementNum(), BaseAchievement.TOTAL);
         }
-        var _sandprog = ((MenuButtonProgress)m_mainMenuButtons.transform.Find("sandbox").GetComponent<MenuButtonProgress>());
+        var _sandprog = m_mainMenuButtons.transform.Find("sandbox").GetComponent<MenuButtonProgress>();
 
         if (GameSave.IsSandboxAvaible())
         {

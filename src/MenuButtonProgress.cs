@@ -34,7 +34,7 @@ public class MenuButtonProgress : MonoBehaviour
         Init();
         // max must not be zero. Values above max make the bar wider than full; for example 200/120
         // gives a scale of 1.67.
-        float _bar_val = ((float)val) / ((float)max);
+        float _bar_val = (float)val / max;
         m_text.text = "" + val + "/" + max;
         m_bar.transform.localScale = new Vector3(_bar_val, m_bar.transform.localScale.y, m_bar.transform.localScale.z);
     }

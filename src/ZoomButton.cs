@@ -36,7 +36,6 @@ public class ZoomButton : MonoBehaviour {
 		transform.localScale = scale;
 
 		float posx = m_cam.GetSizeX();
-		float posy = m_cam.GetSizeY();
 
 		Vector3 cP = m_cam.transform.localPosition;
 
