@@ -21,7 +21,7 @@ public class BaseAchievement
         return order;
     }
 
-    public static void InitNEXT_ID()
+    public static void InitNextID()
     {
         m_nextId = GameSave.GetNextAchievementId(m_nextId);
     }

@@ -48,10 +48,10 @@ public class BaseGUI : MonoBehaviour
     /// </summary>
     public void StartGame()
     {
-        BaseAchievement.InitNEXT_ID();
+        BaseAchievement.InitNextID();
     }
 
-    public void ShowSendboxLabel()
+    public void ShowSandboxLabel()
     {
         m_sandboxLabel.SetActive(true);
     }

@@ -266,7 +266,7 @@ public class GUIManager : MonoBehaviour
     
     public void StartGame()
     {
-        m_speedGameGUI.GetComponent<SpeedGameGUI>().ReserButtons();
+        m_speedGameGUI.GetComponent<SpeedGameGUI>().ResetButtons();
 
 
         m_baseGUI.StartGame();

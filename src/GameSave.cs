@@ -225,7 +225,7 @@ public class GameSave: MonoBehaviour
         GUIManager guiManager = GameObject.Find("Canvas").GetComponent<GUIManager>();
         guiManager.GetUpgradesGUI().SetWeaponLevelsToMax();
         guiManager.GetBaseGUI().SetVisibleAchievements(0);
-        guiManager.GetBaseGUI().ShowSendboxLabel();
+        guiManager.GetBaseGUI().ShowSandboxLabel();
         guiManager.GetHealthGUI().SetRecordDamage(m_gameData.m_damageRecordSandbox, false, true);
 
         guiManager.GetHealthGUI().HideWeaponsBar();
@@ -361,7 +361,7 @@ public class GameSave: MonoBehaviour
         return false;
     }
 
-    public static bool IsSandboxAvaible()
+    public static bool IsSandboxAvailable()
     {
         return m_gameData.m_sandboxAvaible;
     }

@@ -62,7 +62,7 @@ public class Localization {
 						
 						LoadXML();
 
-						SetLenguageFromSteam(string.Empty);
+						SetLanguageFromSteam(string.Empty);
 
 						m_createInstance = true;
 					}
@@ -209,7 +209,7 @@ public class Localization {
 
 	}
 
-	private static void SetLenguageFromSteam(string forceLang = "")
+	private static void SetLanguageFromSteam(string forceLang = "")
 	{
 		string langStr = string.Empty;
 
@@ -224,7 +224,7 @@ public class Localization {
 			langStr = forceLang;
 		}
 
-		Debug.Log ("SetLenguageFromSteam: " + langStr);
+		Debug.Log ("SetLanguageFromSteam: " + langStr);
 
 		switch(langStr)
 		{
@@ -277,6 +277,6 @@ public class Localization {
 			case SystemLanguage.Dutch: langStr = "dutch"; break; 
 		}
 
-		SetLenguageFromSteam(langStr);
+		SetLanguageFromSteam(langStr);
 	}
 }

@@ -10,7 +10,7 @@ public class MainMenuGUI : MonoBehaviour {
     /// Colors are packed as 0xRRGGBBAA and unpacked by MenuButtonProgress.UIntToColor.
     /// </summary>
     const uint SANDBOX_INACTIVE_COLOR = 0xffffff3d;
-    const uint SANBOX_ACTICE_COLOR = 0x00ff37ff;
+    const uint SANDBOX_ACTIVE_COLOR = 0x00ff37ff;
 
     private static bool BASE_SCENE_EASY_ADD = false;
 
@@ -84,7 +84,7 @@ public class MainMenuGUI : MonoBehaviour {
         m_SandboxHelpText = m_mainMenuButtons.transform.Find("sandbox_help_text").GetComponent<Text>();
         m_SandboxHelpText.gameObject.SetActive(false);
         // Sandbox stays clickable only once the save reports it as available.
-        m_mainMenuButtons.transform.Find("sandbox").GetComponent<Button>().interactable = GameSave.IsSandboxAvaible();
+        m_mainMenuButtons.transform.Find("sandbox").GetComponent<Button>().interactable = GameSave.IsSandboxAvailable();
 
         m_resetGameText = m_doors.transform.Find("confirm_reset_progress").Find("Text").gameObject.GetComponent<Text>();
         m_yesText = m_doors.transform.Find("confirm_reset_progress").Find("yes").Find("Text").gameObject.GetComponent<Text>();
@@ -112,7 +112,7 @@ public class MainMenuGUI : MonoBehaviour {
         // Fills the labels once now, since the event only fires on later language changes.
         UpdateText();
 
-        BaseAchievement.InitNEXT_ID();
+        BaseAchievement.InitNextID();
 
         // Switches back to menu music only when game music is playing, so menu music already
         // playing is not restarted.
@@ -292,7 +292,7 @@ public class MainMenuGUI : MonoBehaviour {
 
             // Options and credits share the right door, so opening one closes the other.
             if (m_showAuthors)
-                AutorsShow(false);
+                AuthorsShow(false);
         }
         else
             m_options.GetComponent<Animator>().SetTrigger("hide");
@@ -371,16 +371,16 @@ public class MainMenuGUI : MonoBehaviour {
     public void AuthorsClick()
     {
         if(m_showAuthors)
-            AutorsShow(false);
+            AuthorsShow(false);
         else
         {
             if (m_isOptionOpen)
                 ShowOptions(false);
-            AutorsShow(true);
+            AuthorsShow(true);
         }
     }
 
-    private void AutorsShow(bool _val)
+    private void AuthorsShow(bool _val)
     {
         if( _val )
             m_authorAnim.SetBool("visible", true);
@@ -416,9 +416,9 @@ public class MainMenuGUI : MonoBehaviour {
         }
         var _sandprog = m_mainMenuButtons.transform.Find("sandbox").GetComponent<MenuButtonProgress>();
 
-        if (GameSave.IsSandboxAvaible())
+        if (GameSave.IsSandboxAvailable())
         {
-            _sandprog.SetBarColor(SANBOX_ACTICE_COLOR);
+            _sandprog.SetBarColor(SANDBOX_ACTIVE_COLOR);
             _sandprog.SetProgress(GameSave.GetDamageRecordSandbox(), 80500);
             m_mainMenuButtons.transform.Find("sandbox_help").gameObject.SetActive(false);
         }

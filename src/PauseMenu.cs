@@ -199,7 +199,7 @@ public class PauseMenu : MonoBehaviour {
     {
         Game _game = GameObject.Find("Game").GetComponent<Game>();
         PlacementGrid _grid = GameObject.Find("PlacementGrid").GetComponent<PlacementGrid>();
-        _grid.DoCLearAllSilent();
+        _grid.DoClearAllSilent();
         if (_game.GetRagdoll())
         {
             Destroy(_game.GetRagdoll().gameObject);

@@ -87,7 +87,7 @@ public class PlacementGrid : MonoBehaviour
     /// <summary>
     /// Removes every weapon without touching the save.
     /// </summary>
-    public void DoCLearAllSilent()
+    public void DoClearAllSilent()
     {
         foreach (GameObject obj in m_objects)
         {

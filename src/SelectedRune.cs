@@ -12,7 +12,7 @@ public class SelectedRune : MonoBehaviour {
 	private Animator m_bgAnim;
 
 	private GameObject m_blueButton;
-	private GameObject m_yelowButton;
+	private GameObject m_yellowButton;
 
 	private bool m_highlighted;
 	
@@ -23,7 +23,7 @@ public class SelectedRune : MonoBehaviour {
 		m_bgAnim = transform.Find("bg").GetComponent<Animator>();
 
 		m_blueButton = transform.Find("blue_button").gameObject;
-		m_yelowButton = transform.Find("yelow_button").gameObject;
+		m_yellowButton = transform.Find("yelow_button").gameObject;
 
 		// The slot starts empty. SelectRune(0) also runs DeselectRune.
 		SelectRune(0);
@@ -34,12 +34,12 @@ public class SelectedRune : MonoBehaviour {
 		if(m_highlighted)
 		{
 			m_blueButton.SetActive(false);
-			m_yelowButton.SetActive(true);
+			m_yellowButton.SetActive(true);
 		}
 		else
 		{
 			m_blueButton.SetActive(true);
-			m_yelowButton.SetActive(false);
+			m_yellowButton.SetActive(false);
 		}
 	}
 

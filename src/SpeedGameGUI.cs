@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SpeedGameGUI : MonoBehaviour
 {
-    public void ReserButtons()
+    public void ResetButtons()
     {
         for (int i = 0; i < transform.childCount; ++i)
         {

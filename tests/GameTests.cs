@@ -217,7 +217,7 @@ public class GameTests : Lab
         Assert.Equal(90f, restored.transform.eulerAngles.z, 2);
         Assert.Equal(45f, restored.GetComponent<BaseWeapon>().m_rotationSpeed);
 
-        Grid().DoCLearAllSilent();
+        Grid().DoClearAllSilent();
         Frames();
         Assert.Null(GameObject.Find("weapon_5(Clone)"));
         Assert.Single(SavedData().m_objects);
