@@ -30,14 +30,14 @@ public class BaseRune : MonoBehaviour {
 	private GameObject m_myRune;
 	private GameObject m_selection;
 
-	private bool ONLY_FOR_FIRE_GUNS = true;
+	private bool m_onlyForFireGuns = true;
 	
 	public void Init () 
 	{
 		// A child named "fake_img" must exist; it is hidden before any setup.
-		GameObject m_buttonBackground = transform.Find("fake_img").gameObject;
+		GameObject buttonBackground = transform.Find("fake_img").gameObject;
 
-		m_buttonBackground.SetActive(false);
+		buttonBackground.SetActive(false);
 
 		Transform tr = transform.Find("Button");
 		// Without a "Button" child, m_button and m_selection stay unset, and On, Off, Select and
@@ -70,12 +70,12 @@ public class BaseRune : MonoBehaviour {
 		}
 
 		// The flag is reset for each selection, so only id 2 leaves it set to true.
-		ONLY_FOR_FIRE_GUNS = false;
+		m_onlyForFireGuns = false;
 
 		switch(id)
 		{
 			case 1: m_myRune = Instantiate(rune1, new Vector3(0,0,0), rune1.transform.rotation); break;
-			case 2: ONLY_FOR_FIRE_GUNS = true;
+			case 2: m_onlyForFireGuns = true;
 					// Every prefab is spawned with rune1's rotation, so rune1 must always be
 					// assigned.
 					m_myRune = Instantiate(rune2, new Vector3(0,0,0), rune1.transform.rotation); 
@@ -147,6 +147,6 @@ public class BaseRune : MonoBehaviour {
 
 	public bool ForFireGuns()
 	{
-		return ONLY_FOR_FIRE_GUNS;
+		return m_onlyForFireGuns;
 	}
 }

@@ -22,7 +22,7 @@ public class DamageStat : MonoBehaviour
 
         // The fill is clamped at 0 so a negative health value never mirrors the bar. Values above
         // 1 are not clamped, and a zero maxLife gives NaN or infinity.
-        float local = Mathf.Max(0f, life / maxLife);
-        m_bar.transform.localScale = new Vector3(local, m_bar.transform.localScale.y);
+        float fill = Mathf.Max(0f, life / maxLife);
+        m_bar.transform.localScale = new Vector3(fill, m_bar.transform.localScale.y);
     }
 }

@@ -33,8 +33,8 @@ public class FatalitySound : MonoBehaviour
 						return null;
 				}
 
-				int weaponLength = fatalitySoundSelector.Length;
-				for (int i = 0; i < weaponLength; i++) 
+				int selectorCount = fatalitySoundSelector.Length;
+				for (int i = 0; i < selectorCount; i++) 
 				{
 						if(fatalitySoundSelector[i].type == type)
 						{

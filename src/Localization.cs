@@ -180,7 +180,7 @@ public class Localization {
 		
 		XmlNodeList childNodesTable = tablenode.ChildNodes;
 
-		XmlNodeList childNodesTableRaw = null;
+		XmlNodeList childNodesTableRow = null;
 		cnt = childNodesTable.Count;
 		for(int i = 0; i < cnt; i++)
 		{
@@ -188,19 +188,19 @@ public class Localization {
 
 			if(n.Name == "Row")
 			{
-				childNodesTableRaw = n.ChildNodes;
+				childNodesTableRow = n.ChildNodes;
 
 				// The first cell of each row is the key, and the following cells fill the
 				// languages in enum order. A duplicate key overwrites the earlier row.
-				string key = childNodesTableRaw.Item(0).InnerText;
+				string key = childNodesTableRow.Item(0).InnerText;
 
 				// Room for 18 cells, while the enum has 17 languages. Rows with more than 19 cells
 				// throw.
 				string[] langArray = new string[18];
 
-				for(int j = 1; j < childNodesTableRaw.Count; j++)
+				for(int j = 1; j < childNodesTableRow.Count; j++)
 				{
-					langArray[j-1] = childNodesTableRaw.Item(j).InnerText;
+					langArray[j-1] = childNodesTableRow.Item(j).InnerText;
 				}
 
 				m_locDict[key] = langArray;

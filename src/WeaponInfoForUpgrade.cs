@@ -9,7 +9,7 @@ public class WeaponInfoForUpgrade : MonoBehaviour {
 	
 	public int m_weaponId;
 	
-	private BuildingGUI b;
+	private BuildingGUI m_buildingGUI;
 	private UpgradesGUI m_upgradesGUI;
 	private UpgradesProgressor m_progressor;
 	private PlacementGrid m_grid;
@@ -26,12 +26,12 @@ public class WeaponInfoForUpgrade : MonoBehaviour {
 	void Start () 
 	{
 		// The object named "Canvas" must carry a GUIManager, or Start throws here.
-		b = GameObject.Find("Canvas").GetComponent<GUIManager>().GetBuildingGUI();
+		m_buildingGUI = GameObject.Find("Canvas").GetComponent<GUIManager>().GetBuildingGUI();
 		m_upgradesGUI = GameObject.Find("Canvas").GetComponent<GUIManager>().GetUpgradesGUI();
 		
 		m_grid = GameObject.Find("PlacementGrid").GetComponent<PlacementGrid>();
 		
-		m_name = b.GetWeaponNameById(m_weaponId);
+		m_name = m_buildingGUI.GetWeaponNameById(m_weaponId);
 
 		m_displayName = transform.Find("name").GetComponent<Text>();
 		m_progressor = transform.Find("progresor").GetComponent<UpgradesProgressor>();

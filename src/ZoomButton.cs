@@ -35,16 +35,16 @@ public class ZoomButton : MonoBehaviour {
 
 		transform.localScale = scale;
 
-		float posx = m_cam.GetSizeX();
+		float sizeX = m_cam.GetSizeX();
 
-		Vector3 cP = m_cam.transform.localPosition;
+		Vector3 camPos = m_cam.transform.localPosition;
 
 		// The button is pinned to the right edge of the visible area. Camera world units are
 		// turned into canvas units at 100 per unit, with the canvas 1920 wide and centred on 0.
-		float x = (1920 - posx)/2 - 960 + m_offsetX + cP.x*100 ;
-		float y = cP.y*100;
+		float x = (1920 - sizeX)/2 - 960 + m_offsetX + camPos.x*100 ;
+		float y = camPos.y*100;
 		
-		x += posx - rt.sizeDelta.x; 
+		x += sizeX - rt.sizeDelta.x; 
 
 		transform.localPosition = new Vector3 (x,y,transform.localPosition.z);
 
