@@ -309,7 +309,7 @@ public class GUIManager : MonoBehaviour
         if (m_tutorial == null)
         {
             // Always instantiates the pc prefab; the mobile prefab is not used here.
-            m_tutorial = Object.Instantiate(m_tutorialPrefab_pc, this.transform.Find("tutorial_holder").transform);
+            m_tutorial = Object.Instantiate(m_tutorialPrefab_pc, this.transform.Find("tutorial_holder"));
             m_tutorial.transform.localScale = new Vector3(1f, 1f, 1f);
 
             // SetTutorialStage2 passes false here so that creating the tutorial from inside it

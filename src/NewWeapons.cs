@@ -49,8 +49,8 @@ public class NewWeapons : MonoBehaviour
 
     public void AddWeapon(string text, Image icon, float posX)
     {
-        RectTransform _rectTransform = transform.gameObject.GetComponent<RectTransform>();
-        _rectTransform.localPosition = new Vector3(posX, transform.gameObject.transform.localPosition.y, transform.gameObject.transform.localPosition.z);
+        RectTransform _rectTransform = GetComponent<RectTransform>();
+        _rectTransform.localPosition = new Vector3(posX, transform.localPosition.y, transform.localPosition.z);
         GameObject _newItem = Instantiate(m_newWeaponPrefab, _rectTransform);
         RectTransform _newItemRect = _newItem.transform.GetComponent<RectTransform>();
         
